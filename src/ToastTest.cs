@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class ToastTest : MonoBehaviour {
+    void Start() {
+    }
+
+    private void CreatingAToast() {
+        Debug.Log("Toast test");
+        // AndroidJavaClass only resolves on an Android player, so the editor and other platforms
+        // log only.
+        if (Application.platform == RuntimePlatform.Android) {
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            var t_playerClass = new AndroidJavaClass("android.widget.Toast");
+            AndroidJavaObject t_currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            Debug.Log("Calling the toast");
+            // Duration 0 is Toast.LENGTH_SHORT.
+            t_playerClass.CallStatic("makeText", t_currentActivity, "TESTING", 0);
+        }
+    }
+
+    /// <summary>
+    /// Unity calls this only when the press and release both land on this object's collider.
+    /// </summary>
+    void OnMouseUpAsButton() {
+        CreatingAToast();
+    }
+}

@@ -32,12 +32,6 @@ public class DORMEZOChartboostInterstitialDebugLine : MonoBehaviour {
 		CBManager.didDismissInterstitialEvent += didDismissInterstitialEvent;
 		CBManager.didCloseInterstitialEvent += didCloseInterstitialEvent;
 		CBManager.didClickInterstitialEvent += didClickInterstitialEvent;
-		
-		// Adding a handler again subscribes a second copy, which makes it run once per copy for
-		// each event.
-		CBManager.didClickInterstitialEvent += didClickInterstitialEvent;
-		CBManager.didCacheInterstitialEvent += didCacheInterstitialEvent;
-		CBManager.didShowInterstitialEvent += didShowInterstitialEvent;
 	}
 	
 #region Remove event handlers
@@ -61,12 +55,6 @@ public class DORMEZOChartboostInterstitialDebugLine : MonoBehaviour {
         CBManager.didDismissInterstitialEvent -= didDismissInterstitialEvent;
         CBManager.didCloseInterstitialEvent -= didCloseInterstitialEvent;
         CBManager.didClickInterstitialEvent -= didClickInterstitialEvent;
-		
-        // Each -= removes one copy, so these repeats must stay in step with OnEnable or a copy
-        // outlives the object.
-        CBManager.didClickInterstitialEvent -= didClickInterstitialEvent;
-        CBManager.didCacheInterstitialEvent -= didCacheInterstitialEvent;
-        CBManager.didShowInterstitialEvent -= didShowInterstitialEvent;		
     }
 	
 #endregion

@@ -65,11 +65,6 @@ public class DORMEZOChartboostOnStartSc : MonoBehaviour {
 		CBManager.didDismissInterstitialEvent += this.didDismissInterstitialEvent;
 		CBManager.didCloseInterstitialEvent += this.didCloseInterstitialEvent;
 		CBManager.didClickInterstitialEvent += this.didClickInterstitialEvent;
-		
-		CBManager.didClickInterstitialEvent += this.didClickInterstitialEvent;
-			
-			CBManager.didCacheInterstitialEvent += this.didCacheInterstitialEvent;
-			CBManager.didShowInterstitialEvent += this.didShowInterstitialEvent;
 
 
 	}
@@ -89,11 +84,6 @@ public class DORMEZOChartboostOnStartSc : MonoBehaviour {
 		CBManager.didDismissInterstitialEvent -= this.didDismissInterstitialEvent;
 		CBManager.didCloseInterstitialEvent -= this.didCloseInterstitialEvent;
 		CBManager.didClickInterstitialEvent -= this.didClickInterstitialEvent;
-		
-		CBManager.didClickInterstitialEvent -= this.didClickInterstitialEvent;
-			
-			CBManager.didCacheInterstitialEvent -= this.didCacheInterstitialEvent;
-			CBManager.didShowInterstitialEvent -= this.didShowInterstitialEvent;
 
 	}
 

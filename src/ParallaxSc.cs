@@ -41,8 +41,7 @@ public class ParallaxSc : ParallaxBase
     
     cloudBackRight = new GameObject("cloudBackRight");
     cloudBackRight.AddComponent<SpriteRenderer>().sprite = cloudBackSprite;
-    // The right back cloud sits at y 0 while the left one is at y 30.
-    cloudBackRight.transform.position = new Vector3(width, 0, 60f);
+    cloudBackRight.transform.position = new Vector3(width, 30, 60f);
     
     cityFrontLeft = new GameObject("cityFrontLeft");
     cityFrontLeft.AddComponent<SpriteRenderer>().sprite = cityFrontSprite;

@@ -29,11 +29,10 @@ public class PauseManager : DORMEZOScaneSingletone<PauseManager>
       pauseOverley.SetActive( _isPaused);
       pauseBtn.SetActive(!_isPaused);
 
-      // The game resumes at time scale 2, not 1, so game time runs at double speed.
       if(_isPaused)
         Time.timeScale = 0;
       else
-        Time.timeScale = 2;
+        Time.timeScale = 1;
 
       DORMEZOSingleton<DORMEZOBgMusicMng>.Instance.Pause(_isPaused);
     }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Birds move and recycle like pickups.
+/// </summary>
+public class BirdSc : PickUpMoving
+{
+}

@@ -26,6 +26,26 @@ public abstract class GameTest : IDisposable
 		Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
 	}
 
+	/// <summary>Starts as the example does, on the platform given, up to the main menu.</summary>
+	protected static void StartGame(RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
+	{
+		Host.platform = platform;
+		Scenes.Add();
+		Application.LoadLevel(0);
+		Frames(10);
+	}
+
+	protected static void Run(params string[] commands)
+	{
+		foreach(string command in commands)
+			Commands.Run(command);
+	}
+
+	protected int Count(string text)
+	{
+		return log.ToString().Split(text).Length - 1;
+	}
+
 	protected static void Frames(int count)
 	{
 		for(int i = 0; i < count; i++)

@@ -48,12 +48,10 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
+	/// <summary>No animation is played.</summary>
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-
-		public void SetBool(string name, bool value) { _bools[name] = value; }
-		public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class AudioSource : Behaviour

@@ -94,14 +94,13 @@ namespace UnityEngine
 		public static void Press(Vector3 worldPoint)
 		{
 			Input.mousePosition = worldPoint - Camera.corner;
-			Input.pressed = Input.held = true;
+			Input.pressed = true;
 		}
 
 		public static void Release(Vector3 worldPoint)
 		{
 			Input.mousePosition = worldPoint - Camera.corner;
 			Input.released = true;
-			Input.held = false;
 		}
 
 		public static void KeyUp(KeyCode key)
@@ -137,7 +136,7 @@ namespace UnityEngine
 			Application.loadedLevel = -1;
 			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
-			Input.pressed = Input.released = Input.held = false;
+			Input.pressed = Input.released = false;
 			Input.keyUp = null;
 			platform = RuntimePlatform.LinuxPlayer;
 			quitRequested = false;

@@ -67,7 +67,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static bool pressed, released, held;
+		internal static bool pressed, released;
 		internal static KeyCode? keyUp;
 
 		public static Vector3 mousePosition;

@@ -46,24 +46,20 @@ public static class LeanTween
 		return Add(go, time, delegate(float e) { go.transform.position = Lerp(from, to, e); });
 	}
 
-	public static LTDescr moveX(GameObject go, float to, float time)
-	{
-		float from = go.transform.position.x;
-		return Add(go, time, delegate(float e)
-		{
-			Vector3 p = go.transform.position;
-			p.x = Lerp(from, to, e);
-			go.transform.position = p;
-		});
-	}
+	public static LTDescr moveX(GameObject go, float to, float time) { return MoveAxis(go, to, time, false); }
+	public static LTDescr moveY(GameObject go, float to, float time) { return MoveAxis(go, to, time, true); }
 
-	public static LTDescr moveY(GameObject go, float to, float time)
+	/// <summary>Moves along one axis, leaving the other to a tween of its own.</summary>
+	static LTDescr MoveAxis(GameObject go, float to, float time, bool y)
 	{
-		float from = go.transform.position.y;
+		float from = y ? go.transform.position.y : go.transform.position.x;
 		return Add(go, time, delegate(float e)
 		{
 			Vector3 p = go.transform.position;
-			p.y = Lerp(from, to, e);
+			if (y)
+				p.y = Lerp(from, to, e);
+			else
+				p.x = Lerp(from, to, e);
 			go.transform.position = p;
 		});
 	}

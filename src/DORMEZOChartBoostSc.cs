@@ -21,7 +21,7 @@ public class DORMEZOChartBoostSc : MonoBehaviour
 	{
 		// A later copy, for example from reloading a scene, is destroyed so that only the first
 		// instance stays alive.
-		if(_instance!=null)
+		if(_instance!=null && _instance!=this)
 		{
 			DestroyImmediate (this.gameObject);
             return;

@@ -25,6 +25,17 @@ public class AdsTests : GameTest
 	}
 
 	[Fact]
+	public void AManagerMadeOnFirstUseStaysAndHandlesTheBackButton()
+	{
+		Host.platform = RuntimePlatform.Android;
+		DORMEZOChartBoostSc.CacheMoreApps(); // no scene holds a manager
+		Frames(2);
+		Assert.Contains("didCacheMoreAppsEvent", log.ToString());
+		Run("back");
+		Assert.Equal(1, Count("Chartboost shows More Apps"));
+	}
+
+	[Fact]
 	public void NoAdsOwnersNeitherSeeNorCacheInterstitials()
 	{
 		StartGame();

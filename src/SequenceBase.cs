@@ -132,7 +132,7 @@ public class SequenceBase{
 	{
 		int[] row = new[]{0, 1, 2, 3, 4};
 		for (int i = row.Length; i > 0; i--) {
-			int r = Random.Range(0, row.Length - 1);
+			int r = Random.Range(0, i);
 			int temp = row[r];
 			row[r] = row[i-1];
 			row[i-1] = temp;

@@ -115,6 +115,14 @@ public class SequenceTests : GameTest
 			Assert.InRange(Count(row, 'B'), 1, 3);
 			Assert.InRange(Count(row, 'F'), 1, 2);
 		}
+
+		// Four sure birds leave one lane free, and the shuffle lets it be any of the five.
+		MinMaxSequence fourBirds = new MinMaxSequence(new int[,] { { 4, 4, 0, 0 } }, 1, 1.2f, 20);
+		string free = "";
+		for(int r = 0; r < 100; r++)
+			free += Row(fourBirds, r).IndexOf('.');
+		for(int lane = 0; lane < 5; lane++)
+			Assert.Contains(lane.ToString(), free);
 	}
 
 	[Fact]

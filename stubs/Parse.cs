@@ -20,7 +20,7 @@ namespace Parse
 
     public class ParseException : Exception
     {
-        public enum ErrorCode { OtherCause, ObjectNotFound, UsernameTaken }
+        public enum ErrorCode { ObjectNotFound, UsernameTaken }
 
         public readonly ErrorCode Code;
 
@@ -125,10 +125,8 @@ namespace Parse
             return Task.Run(() =>
             {
                 ParseUser user = FindUser(username);
-                if (user == null)
-                    throw new ParseException(ErrorCode.OtherCause, "No such user.");
-                if (!password.Equals(user["password"]))
-                    throw new ParseException(ErrorCode.ObjectNotFound, "Wrong password.");
+                if (user == null || !password.Equals(user["password"]))
+                    throw new ParseException(ErrorCode.ObjectNotFound, "Invalid login parameters.");
                 return CurrentUser = user;
             });
         }

@@ -66,6 +66,9 @@ public class SocialTests : GameTest
     {
         FB.Logout();
         Assert.Null(Wait(TabTaleSocial.GetCurrentUser()));
+        SignIn();
+        ParseUser.LogOut();
+        Assert.Null(Wait(TabTaleSocial.GetCurrentUser())); // no Parse user to fill
 
         ParseObject.RegisterSubclass<GameServicesUser>(); // as Initialize does
         GameServicesUser ann = new GameServicesUser();
@@ -112,6 +115,8 @@ public class SocialTests : GameTest
     [Fact]
     public void PostUserScorePostsANonNegativeScore()
     {
+        FB.Logout();
+        Assert.False(Wait(TabTaleSocial.PostUserScore(42)));
         SignIn();
         Assert.True(Wait(TabTaleSocial.PostUserScore(42)));
         Assert.Equal("42", FB.Score);

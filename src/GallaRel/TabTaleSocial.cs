@@ -33,14 +33,15 @@ namespace GallaRel
         private static GameServicesUser _currentUser;
 
         /// <summary>
-        /// Returns null when signed out. The first signed-in call loads the profile, friends and
-        /// picture and caches the user; later calls return the cached user without asking Facebook
-        /// again.
+        /// Returns null when signed out, or with no Parse user to fill. The first signed-in call loads
+        /// the profile, friends and picture and caches the user; later calls return the cached user
+        /// without asking Facebook again.
         /// </summary>
         public static Task<GameServicesUser> GetCurrentUser()
         {
             if (!UserLoggedIn) { return Task.FromResult<GameServicesUser>(null); }
             if (_currentUser != null) { return Task.FromResult<GameServicesUser>(_currentUser); }
+            if (!(ParseUser.CurrentUser is GameServicesUser)) { return Task.FromResult<GameServicesUser>(null); }
 
             TaskCompletionSource<GameServicesUser> tcs = new TaskCompletionSource<GameServicesUser>();
 
@@ -74,7 +75,7 @@ namespace GallaRel
             else
             {
                 Log("Logging in as guest user...");
-                // All guests log in to one shared account. A login failing with OtherCause is
+                // All guests log in to one shared account. A login failing with ObjectNotFound is
                 // taken to mean that account does not exist yet, and it is signed up below.
                 ParseUser.LogInAsync("guest", "guest").ContinueWith(t =>
                 {
@@ -83,7 +84,7 @@ namespace GallaRel
                         foreach (Exception e in t.Exception.InnerExceptions)
                         {
                             ParseException pe = e as ParseException;
-                            if (pe != null && pe.Code == ParseException.ErrorCode.OtherCause)
+                            if (pe != null && pe.Code == ParseException.ErrorCode.ObjectNotFound)
                             {
                                 GameServicesUser guest = new GameServicesUser();
                                 guest.Username = "guest";
@@ -98,6 +99,7 @@ namespace GallaRel
                             else
                             {
                                 Error(e.Message);
+                                tcs.SetException(e);
                             }
                         }
                     }
@@ -169,9 +171,10 @@ namespace GallaRel
             FB.API("/me/scores", HttpMethod.POST,
                 fbr =>
                 {
-                    // Expects the response body to be the text true or false; bool.Parse accepts
-                    // either in any letter case and throws on anything else.
-                    tcs.SetResult(bool.Parse(fbr.Text));
+                    // Expects the response body to be the text true or false, in any letter case;
+                    // an error or any other body counts as not posted.
+                    bool posted;
+                    tcs.SetResult(fbr.Error == null && bool.TryParse(fbr.Text, out posted) && posted);
                 }, callbackParams);
 
             return tcs.Task;
@@ -305,11 +308,9 @@ namespace GallaRel
         /// </summary>
         public static void Initialize(bool fetchGlobalSettings, bool logOutFirst, Action<bool> unityHideCallback, Action afterInit)
         {
-            // afterInit runs only after FB.Init completes, and only after global settings arrive
-            // when fetchGlobalSettings is true; if that fetch faults, afterInit is never called.
+            // afterInit runs only after FB.Init completes, and only after the global settings fetch
+            // ends when fetchGlobalSettings is true; if that fetch faults, GlobalSettings stays null.
             Debug.Log("Game Services initialization started.");
-
-            logOutFirst = false;
 
             // Register all custom Parse subclasses
             ParseObject.RegisterSubclass<GameServicesUser>();
@@ -378,6 +379,7 @@ namespace GallaRel
                                     Error(e.Message);
                                 }
                             }
+                            afterInit();
                         }
                         else
                         {

@@ -22,7 +22,7 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
   #region Analytics Variables
 
   private int _sessionEventNum = 1;
-  private int _runPerSession = 1;
+  private int _runPerSession = 0;
   private int _fuel;
   private int _score;
   private int _highscore;
@@ -123,9 +123,9 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
       }
     }
 
-    // Runs are counted per session, so the counter goes back to 1 once the end event has been
+    // Runs are counted per session, so the counter goes back to 0 once the end event has been
     // sent.
-    _runPerSession = 1;
+    _runPerSession = 0;
 
     DORMEZOPlayerPrefsWrapperSc.SetValue(RUN_PER_SESSION_COUNTER, _runPerSession);
   }
@@ -413,7 +413,7 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
       // Send Success Event: New Record In High Score
       string e1 = "New_Record_In_High_Score";
       Dictionary<string, string> param = new Dictionary<string, string>();
-      param.Add("high_score", _sessionEventNum.ToString());
+      param.Add("high_score", _highscore.ToString());
 
       DORMEZOFlurrySc.LogEvent(e1, param);
     }

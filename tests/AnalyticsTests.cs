@@ -77,7 +77,7 @@ public class AnalyticsTests : GameTest
 		Host.ApplicationPause(true);
 		Assert.Equal(1, Seen("Flurry event Number_of_Sessions_Per_User [Session, 1]"));
 		Assert.Equal(1, Seen("Flurry end timed event 1st_session_duration"));
-		Assert.Equal(1, Seen("Flurry event end_of_1st_session [high_score, 0], [score, 0], [fuel, 0], [Num_of_runs, 1], [Num_of_Cakes, 0], [App_closed, Cover_Page]"));
+		Assert.Equal(1, Seen("Flurry event end_of_1st_session [high_score, 0], [score, 0], [fuel, 0], [Num_of_runs, 0], [Num_of_Cakes, 0], [App_closed, Cover_Page]"));
 
 		Host.ApplicationPause(false);
 		Assert.Equal(1, Seen("Flurry timed event session_duration"));
@@ -99,7 +99,7 @@ public class AnalyticsTests : GameTest
 
 		sessions.RunEnded(45, 50, 0.07f, false);
 		Host.ApplicationPause(true);
-		Assert.Equal(1, Seen("[high_score, 50], [score, 41-50], [fuel, 6-10]"));
+		Assert.Equal(1, Seen("[high_score, 50], [score, 41-50], [fuel, 6-10], [Num_of_runs, 1]"));
 		Assert.Equal(1, Seen("[App_closed, Game_Over]"));
 
 		sessions.RunEnded(350, 350, 2f, true); // a fuel above 1 keeps the last one

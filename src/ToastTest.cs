@@ -14,7 +14,7 @@ public class ToastTest : MonoBehaviour {
             AndroidJavaObject t_currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
             Debug.Log("Calling the toast");
             // Duration 0 is Toast.LENGTH_SHORT.
-            t_playerClass.CallStatic("makeText", t_currentActivity, "TESTING", 0);
+            t_playerClass.CallStatic<AndroidJavaObject>("makeText", t_currentActivity, "TESTING", 0).Call("show");
         }
     }
 

@@ -31,6 +31,7 @@ public class DebugScriptTests : GameTest
 		Host.platform = RuntimePlatform.Android;
 		Run("click Toast");
 		Assert.Contains("AndroidJava android.widget.Toast.makeText(", log.ToString());
+		Assert.Contains("AndroidJava android.widget.Toast.makeText().show()", log.ToString());
 	}
 
 	[Fact]

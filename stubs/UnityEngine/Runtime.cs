@@ -240,5 +240,11 @@ namespace UnityEngine
 		}
 
 		public void CallStatic(string method, params object[] args) { Log(method, args); }
+
+		public T CallStatic<T>(string method, params object[] args)
+		{
+			Log(method, args);
+			return (T)(object)new AndroidJavaObject(_className + "." + method + "()");
+		}
 	}
 }

@@ -30,7 +30,7 @@ public class DORMEZOInterstitialRatioMng : DORMEZOSingleton<DORMEZOInterstitialR
 	{
 		_minWaitingBetweenInterstitialList = DORMEZOConfig.Instance().GetArray(INTERSTITIAL_REMOTE_CONFIG_KEY);
 
-		if(_minWaitingBetweenInterstitialList == null)
+		if(_minWaitingBetweenInterstitialList == null || _minWaitingBetweenInterstitialList.Count == 0)
 		{
 			_minWaitingBetweenInterstitialList = new List<object>();
 			Debug.Log(this.name + " no interstitial dictionary ! InterstitialRatio");
@@ -82,7 +82,8 @@ public class DORMEZOInterstitialRatioMng : DORMEZOSingleton<DORMEZOInterstitialR
 	public void ShowInterstitialIfNeeded(string location)
 	{
 		// Reread on every call because SaveNewTimeAndStage stores the new time only in prefs.
-		_lastInterstitialShowed = DateTime.Parse(DORMEZOPlayerPrefsWrapperSc.GetValue(LAST_INTERSTITIAL_TIME, DateTime.Now.ToString()));
+		// With none saved yet, the wait still counts from the constructor's time.
+		_lastInterstitialShowed = DateTime.Parse(DORMEZOPlayerPrefsWrapperSc.GetValue(LAST_INTERSTITIAL_TIME, _lastInterstitialShowed.ToString()));
 
 		if(IsTimeToShow())
 		{

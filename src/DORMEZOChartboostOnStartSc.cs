@@ -69,7 +69,7 @@ public class DORMEZOChartboostOnStartSc : MonoBehaviour {
 
 	}
 
-	void OnDisabled()
+	void OnDisable()
 	{
 		UnregisterEvents();
 	}

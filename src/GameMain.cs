@@ -103,7 +103,7 @@ public class GameMain : GameMainBase<GameMain>
       if (state == MetaGameState.enMetaStates.OnlyRandom || GameState != enGameStates.Running)
         continue;
 
-      if (_meta.TotalMidSequances == 0)
+      if (_meta.TotalMidSequences == 0)
         DORMEZOSingleton<HandleSessionEvents>.Instance.TutorialsStarted();
 
       SequenceBase mid = MidSequence(state);
@@ -114,7 +114,7 @@ public class GameMain : GameMainBase<GameMain>
       }
 
       if (GameState == enGameStates.Running)
-        _meta.MidSequancePassed();
+        _meta.MidSequencePassed();
     }
   }
 

@@ -119,7 +119,7 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
       if (_sessionEventNum > 1)
       {
         UnityEngine.Debug.Log("Rest session ended ");
-        NoneFirstSessionended();
+        NonFirstSessionEnded();
       }
     }
 
@@ -365,7 +365,7 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
     EndOfSessionAnalytics("end_of_1st_session");
   }
 
-  private void NoneFirstSessionended()
+  private void NonFirstSessionEnded()
   {
     EndOfSessionAnalytics("End_Of_Session");
   }

@@ -31,7 +31,7 @@ public class MetaGameState : DORMEZOSingleton<MetaGameState>
     State = enMetaStates.OnlyRandom;
     TotalMonsterCake = 0;
     TotalGamesPlayed = 0;
-    TotalMidSequances = 0;
+    TotalMidSequences = 0;
   }
 
   public void GamePlayed()
@@ -64,9 +64,9 @@ public class MetaGameState : DORMEZOSingleton<MetaGameState>
     }
   }
 
-  public void MidSequancePassed()
+  public void MidSequencePassed()
   {
-    TotalMidSequances++;
+    TotalMidSequences++;
 
     // Each mid sequence moves the state forward one step. The last step also needs 5 mid sequences
     // in total, and it reports the finished tutorial once, when the state reaches AllOpen.
@@ -74,7 +74,7 @@ public class MetaGameState : DORMEZOSingleton<MetaGameState>
       State = enMetaStates.OneDown;
     else if(State == enMetaStates.OneDown)
       State = enMetaStates.RandomUpDown;
-    else if (State == enMetaStates.RandomUpDown && TotalMidSequances >= 5)
+    else if (State == enMetaStates.RandomUpDown && TotalMidSequences >= 5)
     {
       State = enMetaStates.AllOpen;
       DORMEZOSingleton<HandleSessionEvents>.Instance.CompletedTutorials();
@@ -108,7 +108,7 @@ public class MetaGameState : DORMEZOSingleton<MetaGameState>
     }
   }
 
-  public int TotalMidSequances
+  public int TotalMidSequences
   {
     get
     {

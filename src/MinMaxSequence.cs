@@ -21,7 +21,7 @@ public class MinMaxSequence : SequenceBase
 		int maxBirds = _array[rowNumber%_length, 1];
 		int minFruits = _array[rowNumber%_length, 2];
 		int maxFruits = _array[rowNumber%_length, 3];
-		int[] order = ShuffelRow();
+		int[] order = ShuffleRow();
 		// Shuffled lanes fill in order: sure birds, coin-flip birds, sure fruits, then coin-flip
 		// fruits. With {1,3,1,2}, lane 0 gets a bird, lanes 1-2 maybe birds, lane 3 a fruit, lane
 		// 4 maybe a fruit.

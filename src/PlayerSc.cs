@@ -14,8 +14,8 @@ public class PlayerSc : MonoBehaviour
   private GameObject _bubble;
   private bool _isShieldOn;
   private bool _isDead;
-  private ParticleSystem _cloudParticals;
-  private bool _isCloudParticalsPlaying;
+  private ParticleSystem _cloudParticles;
+  private bool _isCloudParticlesPlaying;
   private AudioSource _jetAudio;
   private AudioSource _generalAudio;
   private Animator _anim;
@@ -26,10 +26,10 @@ public class PlayerSc : MonoBehaviour
     _isShieldOn = false;
 
     // Needs a scene object named "CloudsParticale" and child objects named "Fart" and "Bubble".
-    _cloudParticals = GameObject.Find("CloudsParticale").GetComponent<ParticleSystem>();
+    _cloudParticles = GameObject.Find("CloudsParticale").GetComponent<ParticleSystem>();
 
-    _cloudParticals.Stop();
-    _isCloudParticalsPlaying = false;
+    _cloudParticles.Stop();
+    _isCloudParticlesPlaying = false;
 
     Transform t = transform.Find("Fart");
 
@@ -91,20 +91,20 @@ public class PlayerSc : MonoBehaviour
       // they stop when the player rises again.
       if (this.transform.position.y < -60)
       {
-        if (!_isCloudParticalsPlaying)
+        if (!_isCloudParticlesPlaying)
         {
-          Vector3 pos = _cloudParticals.transform.position;
+          Vector3 pos = _cloudParticles.transform.position;
           pos.x = gameObject.transform.position.x + 10;
-          _cloudParticals.transform.position = pos;
+          _cloudParticles.transform.position = pos;
 
-          _isCloudParticalsPlaying = true;
-          _cloudParticals.Play();
+          _isCloudParticlesPlaying = true;
+          _cloudParticles.Play();
         }
       }
-      else if (_isCloudParticalsPlaying)
+      else if (_isCloudParticlesPlaying)
       {
-        _isCloudParticalsPlaying = false;
-        _cloudParticals.Stop();
+        _isCloudParticlesPlaying = false;
+        _cloudParticles.Stop();
       }
     }
 
@@ -141,7 +141,7 @@ public class PlayerSc : MonoBehaviour
     }
     else if (c.gameObject.CompareTag("PowerUp"))
     {
-      ActivateShiled();
+      ActivateShield();
     }
     else if (c.gameObject.CompareTag("GoldenFruit"))
     {
@@ -160,20 +160,20 @@ public class PlayerSc : MonoBehaviour
     }
   }
 
-  private void ActivateShiled()
+  private void ActivateShield()
   {
     // Picking up a shield again resets the 8 second timer and cancels any blinking that is
     // running.
-    StopCoroutine("ActivateShildCoro");
+    StopCoroutine("ActivateShieldCoro");
     StopCoroutine("DeActivateShieldCoro");
 
     _isShieldOn = true;
     _bubble.renderer.enabled = true;
 
-    StartCoroutine("ActivateShildCoro");
+    StartCoroutine("ActivateShieldCoro");
   }
 
-  IEnumerator ActivateShildCoro()
+  IEnumerator ActivateShieldCoro()
   {
     yield return new WaitForSeconds(8f);
     DeActivateShield();// Put all the effects back to normal.
@@ -181,7 +181,7 @@ public class PlayerSc : MonoBehaviour
 
   public void DeActivateShield()
   {
-    StopCoroutine("ActivateShildCoro");
+    StopCoroutine("ActivateShieldCoro");
     StopCoroutine("DeActivateShieldCoro");
     StartCoroutine("DeActivateShieldCoro");
   }
@@ -216,7 +216,7 @@ public class PlayerSc : MonoBehaviour
     return _isShieldOn;
   }
 
-  public void SetPlayble(bool val)
+  public void SetPlayable(bool val)
   {
     rigidbody2D.isKinematic = !val;
   }
@@ -227,7 +227,7 @@ public class PlayerSc : MonoBehaviour
 
     _particle.Stop();
     _jetAudio.Stop();
-    SetPlayble(false);
+    SetPlayable(false);
 
     _anim.SetBool("Die", true);
 
@@ -245,8 +245,8 @@ public class PlayerSc : MonoBehaviour
   {
     _particle.Stop();
     _jetAudio.Stop();
-    SetPlayble(false);
-    _cloudParticals.Stop();
+    SetPlayable(false);
+    _cloudParticles.Stop();
     GameMain.Instance.GameOver();
   }
 
@@ -254,7 +254,7 @@ public class PlayerSc : MonoBehaviour
   {
     renderer.enabled = false;
 
-    StopCoroutine("ActivateShildCoro");
+    StopCoroutine("ActivateShieldCoro");
     StopCoroutine("DeActivateShieldCoro");
 
     _bubble.renderer.enabled = false;

@@ -12,7 +12,7 @@ public class RowsSequence : SequenceBase
 	public override void CreateRow(int rowNumber) {
 		// Lane order reshuffles every five rows. Row 0 must come first, or row is still unset.
 		if (rowNumber % 5 == 0) {
-			row = ShuffelRow ();
+			row = ShuffleRow ();
 		}
 		for(int i =0 ; i < GRID.Length; i++) {
 			// The first two shuffled lanes get birds, and the others get a 10% fruit chance.

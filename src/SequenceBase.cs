@@ -128,7 +128,7 @@ public class SequenceBase{
 	/// Returns lanes 0-4 in random order. Swapping keeps each result a permutation of the five
 	/// lanes.
 	/// </summary>
-	protected int[] ShuffelRow()
+	protected int[] ShuffleRow()
 	{
 		int[] row = new[]{0, 1, 2, 3, 4};
 		for (int i = row.Length; i > 0; i--) {

@@ -9,12 +9,12 @@ public class ToastTest : MonoBehaviour {
         // AndroidJavaClass only resolves on an Android player, so the editor and other platforms
         // log only.
         if (Application.platform == RuntimePlatform.Android) {
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            var t_playerClass = new AndroidJavaClass("android.widget.Toast");
-            AndroidJavaObject t_currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            var toastClass = new AndroidJavaClass("android.widget.Toast");
+            AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
             Debug.Log("Calling the toast");
             // Duration 0 is Toast.LENGTH_SHORT.
-            t_playerClass.CallStatic<AndroidJavaObject>("makeText", t_currentActivity, "TESTING", 0).Call("show");
+            toastClass.CallStatic<AndroidJavaObject>("makeText", currentActivity, "TESTING", 0).Call("show");
         }
     }
 

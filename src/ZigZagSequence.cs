@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ZigZagSequence : SequenceBase {
 
-	private bool _zigDirectionisUp;
+	private bool _zigDirectionIsUp;
 	public ZigZagSequence(int frames, float bpm) {
 		_frames = frames;
 		_bpm = bpm;
@@ -14,10 +14,10 @@ public class ZigZagSequence : SequenceBase {
 	/// </summary>
 	public override void CreateRow(int rowNumber) {
 		if (rowNumber % 5 == 0) {
-			_zigDirectionisUp = !_zigDirectionisUp;
+			_zigDirectionIsUp = !_zigDirectionIsUp;
 		}
 		int r = rowNumber;
-		if (!_zigDirectionisUp) {
+		if (!_zigDirectionIsUp) {
 			r = 24 - rowNumber;
 		}
 		for(int i =0 ; i < GRID.Length; i++) {

@@ -63,7 +63,7 @@ public class AnalyticsTests : GameTest
 			MetaGameState.enMetaStates.AllOpen, MetaGameState.enMetaStates.AllOpen };
 		for(int i = 0; i < states.Length; i++)
 		{
-			Relaunch().MidSequancePassed(); // state and total both come back from the prefs
+			Relaunch().MidSequencePassed(); // state and total both come back from the prefs
 			Assert.Equal((int)states[i], DORMEZOPlayerPrefsWrapperSc.GetValue("MetaState", -1));
 			Assert.Equal(i < 4 ? 0 : 1, Seen("Flurry event Tutorials [Completed_Tutorials, 1_Session]"));
 		}

@@ -347,11 +347,7 @@ void didShowMoreAppsEvent()
 	
 	bool HasCachedMoreAppsImpl()
 	{
-		bool ret=false;
-		
-		ret=CBBinding.hasCachedMoreApps();
-		
-		return ret;
+		return CBBinding.hasCachedMoreApps();
 	}
 	
 	void CacheInterstitialImpl(string location = null)
@@ -366,11 +362,7 @@ void didShowMoreAppsEvent()
 
 	public bool HasCacheInterstitialImpl(string location = null)
 	{
-		bool ret=false;
-		
-		ret=CBBinding.hasCachedInterstitial(location);
-		
-		return ret;
+		return CBBinding.hasCachedInterstitial(location);
 	}
 	
     #endregion

@@ -39,12 +39,9 @@ public class DORMEZOInterstitialRatioMng : DORMEZOSingleton<DORMEZOInterstitialR
 			if(_minWaitingBetweenInterstitialList.Count == 0)
 			{
 				//hard coded backup
-				int x = 0;
-				_minWaitingBetweenInterstitialList.Add(x);
-				x = 300;
-				_minWaitingBetweenInterstitialList.Add(x);
-				x = 30;
-				_minWaitingBetweenInterstitialList.Add(x);
+				_minWaitingBetweenInterstitialList.Add(0);
+				_minWaitingBetweenInterstitialList.Add(300);
+				_minWaitingBetweenInterstitialList.Add(30);
 			}
 		}
 	}

@@ -308,10 +308,6 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
     {
       return rangeStr;
     }
-    else if (NumInRange(num, 41, 50, out rangeStr))
-    {
-      return rangeStr;
-    }
     else if (NumInRange(num, 51, 60, out rangeStr))
     {
       return rangeStr;
@@ -345,8 +341,6 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
 
     string reason = AppCloseReason();
 
-    string e1 = eventName;
-
     Dictionary<string, string> param = new Dictionary<string, string>();
     param.Add("high_score", _highscore.ToString());
     param.Add("score", ScoreRange(_score));
@@ -355,7 +349,7 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
     // The cake count uses the same buckets as the run count.
     param.Add("Num_of_Cakes", NumOfRunsRange(_numOfCakes));
     param.Add("App_closed", reason);
-    DORMEZOFlurrySc.LogEvent(e1, param);
+    DORMEZOFlurrySc.LogEvent(eventName, param);
   }
 
   private void EndOfFirstSession()
@@ -411,11 +405,11 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
     if (newHighScore && _sessionEventNum > 1)
     {
       // Send Success Event: New Record In High Score
-      string e1 = "New_Record_In_High_Score";
+      string eventName = "New_Record_In_High_Score";
       Dictionary<string, string> param = new Dictionary<string, string>();
       param.Add("high_score", _highscore.ToString());
 
-      DORMEZOFlurrySc.LogEvent(e1, param);
+      DORMEZOFlurrySc.LogEvent(eventName, param);
     }
   }
 
@@ -427,10 +421,10 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
     // Sessions after the fourth share one bucket, so the event has at most five values.
     if (_sessionEventNum > 4) order = "5_and_up_Session";
 
-    string e1 = "Tutorials";
+    string eventName = "Tutorials";
     Dictionary<string, string> param = new Dictionary<string, string>();
     param.Add("Completed_Tutorials", order);
-    DORMEZOFlurrySc.LogEvent(e1, param);
+    DORMEZOFlurrySc.LogEvent(eventName, param);
   }
 
   public void TutorialsStarted()
@@ -440,10 +434,10 @@ public class HandleSessionEvents : DORMEZOSingleton<HandleSessionEvents>
 
     if (_sessionEventNum > 4) order = "5_and_up_Session";
 
-    string e1 = "Tutorials";
+    string eventName = "Tutorials";
     Dictionary<string, string> param = new Dictionary<string, string>();
     param.Add("Got_1st_Tutorial", order);
-    DORMEZOFlurrySc.LogEvent(e1, param);
+    DORMEZOFlurrySc.LogEvent(eventName, param);
   }
   #endregion
 

@@ -10,7 +10,7 @@ public  class TouchSpace : MonoBehaviour {
     /// </summary>
     private bool isHitCollider()
     {
-        Vector3 v = Camera.main.ScreenToWorldPoint((Vector3)Input.mousePosition);
+        Vector3 v = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         var hit = Physics2D.OverlapPoint(v);
         if (hit == null)
             return false;

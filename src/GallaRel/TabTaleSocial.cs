@@ -195,8 +195,7 @@ namespace GallaRel
                 {
                     Log(fbr.Text);
 
-                    string toParse = fbr.Text;
-                    List<object> permsList = Util.DeserializePermissions(toParse);
+                    List<object> permsList = Util.DeserializePermissions(fbr.Text);
 
                     foreach (object obj in permsList)
                     {

@@ -12,7 +12,7 @@ public class DiagonalSequence : SequenceBase {
 	/// </summary>
 	public override void CreateRow(int rowNumber) {
 		for(int i =0 ; i < GRID.Length; i++) {
-			if (rowNumber%5 == i) {
+			if (rowNumber%GRID.Length == i) {
 				createAndMoveBird(130f, GRID[i], 0);
 
 			}

@@ -6,7 +6,7 @@ public class RandomSequence : SequenceBase {
 	public const float EASE_DIFFICULTY_FACTOR = 0.000025f;
 
 	private float _difficulty = 0.02f;
-	private float _difficultyFactor = 0.00003f;
+	private float _difficultyFactor = HARD_DIFFICULTY_FACTOR;
 	private float _shieldProbability = 0.004f;
 	private int count = 0;
 

@@ -12,7 +12,7 @@ public class ReverseDiagonalSequence : SequenceBase {
 	/// </summary>
 	public override void CreateRow(int rowNumber) {
 		for(int i =0 ; i < GRID.Length; i++) {
-			if ((19 - rowNumber)%5 == i) {
+			if ((19 - rowNumber)%GRID.Length == i) {
 				createAndMoveBird(130f, GRID[i], 0);
 				
 			}

@@ -21,7 +21,7 @@ public class ZigZagSequence : SequenceBase {
 			r = 24 - rowNumber;
 		}
 		for(int i =0 ; i < GRID.Length; i++) {
-			if (r%5 == i) {
+			if (r%GRID.Length == i) {
 				createAndMoveBird(130f, GRID[i], 0);
 
 			} else {

@@ -145,7 +145,6 @@ namespace UnityEngine
 			File.WriteAllLines(_file, lines);
 		}
 
-		public static bool HasKey(string key) { return _values.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue) { object v; return _values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
 		public static string GetString(string key, string defaultValue) { object v; return _values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { _values[key] = value; }
